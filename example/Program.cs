@@ -78,7 +78,7 @@ public class Level
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         GameObject target = player;
-        if (words.Length > 2 && words[0] == "ice" && (words[1] == "touch" || words[1] == "hit"))
+        if (words.Length > 1 && words[0] == "ice" && (words[1] == "touch" || words[1] == "hit"))
         {
             target = ice;
             words = words[1..];
