@@ -82,9 +82,11 @@ public class Escaravelho : MonoBehaviour
      */
     private void moveH()
     {
-        audioFootSteps.Play();
-
         float horizontal = Input.GetAxis("Horizontal");
+        if (horizontal != 0 && !audioFootSteps.isPlaying)
+        {
+            audioFootSteps.Play();
+        }
 
         Vector3 movement = new Vector3(horizontal, 0f, 0f);
 

@@ -16,6 +16,7 @@ public class GameTests
     [Fact]
     public void WalksAtItsFormsSpeedAndTurnsOncePerChange()
     {
+        Assert.False(level.player.GetComponent<AudioSource>().isPlaying);
         level.Command("right 1");
         Assert.Equal(5, level.player.transform.position.x);
         Assert.True(level.player.GetComponent<AudioSource>().isPlaying);
